@@ -20,7 +20,7 @@ namespace Dravidor.Windows.Csla
         public FormBaseEdit()
         {
             bindObject = new BindingSource(m_components);
-            ewiProvider = new ErrorProvider(m_components) { ContainerControl = this, DataSource = bindObject };
+            ewiProvider = new ErrorProvider(m_components) { ContainerControl = this };
         }
 
         [Browsable(false)]
@@ -35,13 +35,27 @@ namespace Dravidor.Windows.Csla
                 m_businessObject = value;
                 if (m_businessObject != null)
                     m_businessObject.PropertyChanged += OnBusinessObjectPropertyChanged;
-                SetFormTextWithBusinessObject();
+                OnBusinessObjectPropertyChanged(this, null);
             }
         }
 
         private void OnBusinessObjectPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             SetFormTextWithBusinessObject();
+            ShowBrokenRules(this);
+        }
+
+        /// <summary>Shows the broken rule of each bound control's property beside the control.</summary>
+        private void ShowBrokenRules(Control parent)
+        {
+            IDataErrorInfo errors = m_businessObject;
+            foreach (Control control in parent.Controls)
+            {
+                foreach (Binding binding in control.DataBindings)
+                    if (binding.DataSource == bindObject && binding.PropertyName != "Enabled")
+                        ewiProvider.SetError(control, errors == null ? string.Empty : errors[binding.BindingMemberInfo.BindingField]);
+                ShowBrokenRules(control);
+            }
         }
 
         protected virtual void SetFormTextWithBusinessObject()

@@ -126,12 +126,12 @@ namespace Dravidor.Business.Csla
         {
             var builder = new SqlConnectionStringBuilder();
             builder.DataSource = FormatDataSource(machineName, instanceName);
-            builder.InitialCatalog = databaseName ?? string.Empty;
+            builder.InitialCatalog = databaseName;
             builder.IntegratedSecurity = integratedSecurity;
             if (!integratedSecurity)
             {
-                builder.UserID = userName ?? string.Empty;
-                builder.Password = password ?? string.Empty;
+                builder.UserID = userName;
+                builder.Password = password;
             }
             return builder.ConnectionString;
         }
@@ -155,6 +155,9 @@ namespace Dravidor.Business.Csla
             var instance = new ConnectionString();
             Guid id = Guid.NewGuid();
             instance.LoadProperty(IdProperty, id);
+            // Text starts empty rather than null, as the dialog's boxes give it back.
+            foreach (PropertyInfo<string> text in new[] { NameProperty, MachineNameProperty, InstanceNameProperty, DatabaseNameProperty, UserNameProperty, PasswordProperty })
+                instance.LoadProperty(text, string.Empty);
             instance.m_fileName = Path.Combine(folder, id + ".xml");
             instance.MarkNew();
             return instance;
@@ -188,12 +191,12 @@ namespace Dravidor.Business.Csla
             new XElement("ConnectionString",
                 new XAttribute(IdProperty.Name, Id),
                 new XAttribute(NameProperty.Name, Name),
-                new XAttribute(MachineNameProperty.Name, MachineName ?? string.Empty),
-                new XAttribute(InstanceNameProperty.Name, InstanceName ?? string.Empty),
-                new XAttribute(DatabaseNameProperty.Name, DatabaseName ?? string.Empty),
+                new XAttribute(MachineNameProperty.Name, MachineName),
+                new XAttribute(InstanceNameProperty.Name, InstanceName),
+                new XAttribute(DatabaseNameProperty.Name, DatabaseName),
                 new XAttribute(IntegratedSecurityProperty.Name, IntegratedSecurity),
-                new XAttribute(UserNameProperty.Name, UserName ?? string.Empty),
-                new XAttribute(PasswordProperty.Name, Password ?? string.Empty),
+                new XAttribute(UserNameProperty.Name, UserName),
+                new XAttribute(PasswordProperty.Name, Password),
                 new XAttribute(IsArchivedProperty.Name, IsArchived)).Save(m_fileName);
         }
     }

@@ -12,6 +12,16 @@ namespace Dravidor.Windows.Csla.Tests
     /// <summary>Drives forms as a user would: pumps messages and answers dialogs when they open.</summary>
     internal static class Ui
     {
+        /// <summary>
+        /// Starts as the example program does, and makes awaits in the forms come back on this
+        /// thread, as in a Windows Forms program.
+        /// </summary>
+        public static void Start()
+        {
+            InitialiseHelper.Initialise(typeof(Ui).Assembly, System.Drawing.SystemIcons.Application);
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        }
+
         /// <summary>Processes window messages until the condition holds; false when time ran out.</summary>
         public static bool Pump(Func<bool> until, int milliseconds = 10000)
         {
