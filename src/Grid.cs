@@ -166,19 +166,20 @@ namespace Dravidor.Windows.Csla
             Invalidate();
         }
 
-        protected override void OnCurrentCellDirtyStateChanged(EventArgs e)
+        protected override void OnCellContentClick(DataGridViewCellEventArgs e)
         {
-            base.OnCurrentCellDirtyStateChanged(e);
-            // A tick is committed at once rather than when the cell is left.
-            if (IsCurrentCellDirty && CurrentCell.OwningColumn.DataPropertyName == "Selected")
-                CommitEdit(DataGridViewDataErrorContexts.Commit);
+            base.OnCellContentClick(e);
+            // A tick is saved at once rather than when the cell is left.
+            if (e.RowIndex >= 0 && Columns[e.ColumnIndex].DataPropertyName == "Selected")
+                EndEdit();
         }
 
         protected override void OnCellValueChanged(DataGridViewCellEventArgs e)
         {
             base.OnCellValueChanged(e);
+            // Run once the grid has finished the edit, as a filter may then rebuild its rows.
             if (e.RowIndex >= 0 && Columns[e.ColumnIndex].DataPropertyName == "Selected")
-                OnSelectableChanged();
+                BeginInvoke(new Action(OnSelectableChanged));
         }
     }
 

@@ -404,7 +404,7 @@ namespace Dravidor.Windows.Csla
             // ones only add to the menu.
             if (m_items.Count == 1)
             {
-                m_selectedSearchOption = text;
+                m_selectedSearchOption = propertyName;
                 SetCueSearchPropertyName(text);
             }
             // The options button is shown only when there is more than one column to choose from.

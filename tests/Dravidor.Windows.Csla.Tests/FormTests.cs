@@ -30,7 +30,6 @@ namespace Dravidor.Windows.Csla.Tests
 
         private static FormConnectionStringList ShowList(string folder, out Grid grid)
         {
-            Ui.Start();
             var form = new FormConnectionStringList(folder);
             form.Show();
             Grid shown = grid = Ui.Find<Grid>(form, "grid");
@@ -46,136 +45,150 @@ namespace Dravidor.Windows.Csla.Tests
         [Fact]
         public void ListHidesArchivedUntilToggledAndSearches()
         {
-            string folder = Ui.NewFolder();
-            Save(folder, "Sales");
-            Save(folder, "Old sales", true);
-            Save(folder, "Stock");
-            Grid grid;
-            using (var form = ShowList(folder, out grid))
+            Ui.Run(() =>
             {
-                Assert.Equal(new[] { "Sales", "Stock" }, Names(grid));
-                Ui.Find<CheckBox>(form, "chkShowArchived").Checked = true;
-                Assert.Equal(new[] { "Old sales", "Sales", "Stock" }, Names(grid));
-                form.SearchBox.Text = "sal";
-                Assert.True(Ui.Pump(() => grid.Rows.Count == 2));
-                Assert.Equal(new[] { "Old sales", "Sales" }, Names(grid));
-            }
+                string folder = Ui.NewFolder();
+                Save(folder, "Sales");
+                Save(folder, "Old sales", true);
+                Save(folder, "Stock");
+                Grid grid;
+                using (var form = ShowList(folder, out grid))
+                {
+                    Assert.Equal(new[] { "Sales", "Stock" }, Names(grid));
+                    Ui.Find<CheckBox>(form, "chkShowArchived").Checked = true;
+                    Assert.Equal(new[] { "Old sales", "Sales", "Stock" }, Names(grid));
+                    form.SearchBox.Text = "sal";
+                    Assert.True(Ui.Pump(() => grid.Rows.Count == 2));
+                    Assert.Equal(new[] { "Old sales", "Sales" }, Names(grid));
+                }
+            });
         }
 
         [Fact]
         public void EditDialogBindsFieldsAndEnablesSignInForSqlServerOnly()
         {
-            ConnectionString item = Save(Ui.NewFolder(), "Sales");
-            Ui.Start();
-            using (var form = new FormConnectionStringEdit(item))
+            Ui.Run(() =>
             {
-                form.Show();
-                var name = Ui.Find<TxtTextBox>(form, "txtName");
-                var userName = Ui.Find<TxtTextBox>(form, "txtUserName");
-                var password = Ui.Find<TxtTextBox>(form, "txtPassword");
-                Assert.True(Ui.Pump(() => name.Text == "Sales"));
-                Assert.Equal("Edit Connection String", form.Text);
-                Assert.True(userName.Enabled && password.Enabled);
+                ConnectionString item = Save(Ui.NewFolder(), "Sales");
+                using (var form = new FormConnectionStringEdit(item))
+                {
+                    form.Show();
+                    var name = Ui.Find<TxtTextBox>(form, "txtName");
+                    var userName = Ui.Find<TxtTextBox>(form, "txtUserName");
+                    var password = Ui.Find<TxtTextBox>(form, "txtPassword");
+                    Assert.True(Ui.Pump(() => name.Text == "Sales"));
+                    Assert.Equal("Edit Connection String", form.Text);
+                    Assert.True(userName.Enabled && password.Enabled);
 
-                name.Text = "Typed";
-                Assert.Equal("Typed", item.Name);
-                Assert.Equal("Edit Connection String *", form.Text);
+                    name.Text = "Typed";
+                    Assert.Equal("Typed", item.Name);
+                    Assert.Equal("Edit Connection String *", form.Text);
 
-                Ui.Find<RadioButton>(form, "ctlWindowsAuthentication").PerformClick();
-                Assert.True(item.IntegratedSecurity);
-                Assert.False(userName.Enabled || password.Enabled);
-                Ui.Find<RadioButton>(form, "ctlSqlServerAuthentication").PerformClick();
-                Assert.False(item.IntegratedSecurity);
-                Assert.True(userName.Enabled && password.Enabled);
+                    Ui.Find<RadioButton>(form, "ctlWindowsAuthentication").PerformClick();
+                    Assert.True(item.IntegratedSecurity);
+                    Assert.False(userName.Enabled || password.Enabled);
+                    Ui.Find<RadioButton>(form, "ctlSqlServerAuthentication").PerformClick();
+                    Assert.False(item.IntegratedSecurity);
+                    Assert.True(userName.Enabled && password.Enabled);
 
-                Click(form, "btnGenerateName");
-                Assert.Equal("localhost - Db", name.Text);
-                Ui.Find<CheckBox>(form, "chkIsArchived").Checked = true;
-                Assert.True(item.IsArchived);
-                Assert.Equal("Yes", Ui.Find<CheckBox>(form, "chkIsArchived").Text);
-            }
+                    Click(form, "btnGenerateName");
+                    Assert.Equal("localhost - Db", name.Text);
+                    Ui.Find<CheckBox>(form, "chkIsArchived").Checked = true;
+                    Assert.True(item.IsArchived);
+                    Assert.Equal("Yes", Ui.Find<CheckBox>(form, "chkIsArchived").Text);
+                }
+            });
         }
 
         [Fact]
         public void NewFromListSavesInItsFolderAndReloads()
         {
-            string folder = Ui.NewFolder();
-            Save(folder, "Sales");
-            Grid grid;
-            using (var form = ShowList(folder, out grid))
+            Ui.Run(() =>
             {
-                Ui.WhenOpen<FormConnectionStringEdit>(edit =>
+                string folder = Ui.NewFolder();
+                Save(folder, "Sales");
+                Grid grid;
+                using (var form = ShowList(folder, out grid))
                 {
-                    Ui.Find<TxtTextBox>(edit, "txtName").Text = "Added";
-                    Ui.Find<TxtTextBox>(edit, "txtMachineName").Text = "server";
-                    Click(edit, "btnOK");
-                });
-                Click(form, "btnNew");
-                Assert.True(Ui.Pump(() => grid.Rows.Count == 2));
-                Assert.Equal(new[] { "Added", "Sales" }, Names(grid));
-                ConnectionStringInfo added = (ConnectionStringInfo)grid.Rows[0].DataBoundItem;
-                Assert.Equal(folder, Path.GetDirectoryName(added.FileName));
-                Assert.Equal("server", ConnectionString.GetConnectionString(added.FileName).MachineName);
-            }
+                    Ui.WhenOpen<FormConnectionStringEdit>(edit =>
+                    {
+                        Ui.Find<TxtTextBox>(edit, "txtName").Text = "Added";
+                        Ui.Find<TxtTextBox>(edit, "txtMachineName").Text = "server";
+                        Click(edit, "btnOK");
+                    });
+                    Click(form, "btnNew");
+                    Assert.True(Ui.Pump(() => grid.Rows.Count == 2));
+                    Assert.Equal(new[] { "Added", "Sales" }, Names(grid));
+                    ConnectionStringInfo added = (ConnectionStringInfo)grid.Rows[0].DataBoundItem;
+                    Assert.Equal(folder, Path.GetDirectoryName(added.FileName));
+                    Assert.Equal("server", ConnectionString.GetConnectionString(added.FileName).MachineName);
+                }
+            });
         }
 
         [Fact]
         public void EditFromListShowsFailedSaveSavesOnOkAndDiscardsOnCancel()
         {
-            string folder = Ui.NewFolder();
-            ConnectionString item = Save(folder, "Sales");
-            Grid grid;
-            using (var form = ShowList(folder, out grid))
+            Ui.Run(() =>
             {
-                bool stayedOpen = false;
-                Ui.WhenOpen<FormConnectionStringEdit>(edit =>
+                string folder = Ui.NewFolder();
+                ConnectionString item = Save(folder, "Sales");
+                Grid grid;
+                using (var form = ShowList(folder, out grid))
                 {
-                    var name = Ui.Find<TxtTextBox>(edit, "txtName");
-                    name.Text = string.Empty;
-                    Ui.AnswerMessageBox(DialogResult.OK);
-                    Click(edit, "btnOK");
-                    stayedOpen = edit.Visible && name.Enabled;
-                    name.Text = "Renamed";
-                    Click(edit, "btnOK");
-                });
-                Click(form, "btnEdit");
-                Assert.True(stayedOpen);
-                Assert.True(Ui.Pump(() => Names(grid).SequenceEqual(new[] { "Renamed" })));
+                    bool stayedOpen = false;
+                    Ui.WhenOpen<FormConnectionStringEdit>(edit =>
+                    {
+                        var name = Ui.Find<TxtTextBox>(edit, "txtName");
+                        name.Text = string.Empty;
+                        Ui.AnswerMessageBox(DialogResult.OK);
+                        Click(edit, "btnOK");
+                        stayedOpen = edit.Visible && name.Enabled;
+                        name.Text = "Renamed";
+                        Click(edit, "btnOK");
+                    });
+                    Click(form, "btnEdit");
+                    Assert.True(stayedOpen);
+                    Assert.True(Ui.Pump(() => Names(grid).SequenceEqual(new[] { "Renamed" })));
 
-                Ui.WhenOpen<FormConnectionStringEdit>(edit =>
-                {
-                    Ui.Find<TxtTextBox>(edit, "txtName").Text = "Discarded";
-                    Click(edit, "btnCancel");
-                });
-                Click(form, "btnEdit");
-                Ui.Pump(500);
-                Assert.Equal("Renamed", ConnectionString.GetConnectionString(item.FileName).Name);
-                Assert.Equal(new[] { "Renamed" }, Names(grid));
-            }
+                    Ui.WhenOpen<FormConnectionStringEdit>(edit =>
+                    {
+                        Ui.Find<TxtTextBox>(edit, "txtName").Text = "Discarded";
+                        Click(edit, "btnCancel");
+                    });
+                    Click(form, "btnEdit");
+                    Ui.Pump(500);
+                    Assert.Equal("Renamed", ConnectionString.GetConnectionString(item.FileName).Name);
+                    Assert.Equal(new[] { "Renamed" }, Names(grid));
+                }
+            });
         }
 
         [Fact]
         public void DeleteRemovesTheSelectedFilesAfterConfirmation()
         {
-            string folder = Ui.NewFolder();
-            Save(folder, "Keep");
-            Save(folder, "Remove");
-            Save(folder, "Remove too");
-            Grid grid;
-            using (var form = ShowList(folder, out grid))
+            Ui.Run(() =>
             {
-                grid.ClearSelection();
-                grid.Rows[1].Selected = grid.Rows[2].Selected = true;
-                Ui.AnswerMessageBox(DialogResult.No);
-                Click(form, "btnDelete");
-                Assert.Equal(3, Directory.GetFiles(folder).Length);
+                string folder = Ui.NewFolder();
+                Save(folder, "Keep");
+                Save(folder, "Remove");
+                Save(folder, "Remove too");
+                Grid grid;
+                using (var form = ShowList(folder, out grid))
+                {
+                    grid.ClearSelection();
+                    grid.Rows[1].Selected = grid.Rows[2].Selected = true;
+                    Ui.AnswerMessageBox(DialogResult.No);
+                    Click(form, "btnDelete");
+                    Assert.Equal(3, Directory.GetFiles(folder).Length);
 
-                Ui.AnswerMessageBox(DialogResult.Yes);
-                Click(form, "btnDelete");
-                Assert.True(Ui.Pump(() => grid.Rows.Count == 1));
-                Assert.Equal(new[] { "Keep" }, Names(grid));
-                Assert.Single(Directory.GetFiles(folder));
-            }
+                    Ui.AnswerMessageBox(DialogResult.Yes);
+                    Click(form, "btnDelete");
+                    Assert.True(Ui.Pump(() => grid.Rows.Count == 1));
+                    Assert.Equal(new[] { "Keep" }, Names(grid));
+                    Assert.Single(Directory.GetFiles(folder));
+                }
+            });
         }
     }
 }

@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -12,14 +15,50 @@ namespace Dravidor.Windows.Csla.Tests
     /// <summary>Drives forms as a user would: pumps messages and answers dialogs when they open.</summary>
     internal static class Ui
     {
+        private static readonly BlockingCollection<Action> s_tests = StartUiThread();
+
         /// <summary>
-        /// Starts as the example program does, and makes awaits in the forms come back on this
-        /// thread, as in a Windows Forms program.
+        /// Mono runs windows on the first thread that used them only, so every form test runs on
+        /// one thread, started as the example program starts.
         /// </summary>
-        public static void Start()
+        private static BlockingCollection<Action> StartUiThread()
         {
-            InitialiseHelper.Initialise(typeof(Ui).Assembly, System.Drawing.SystemIcons.Application);
-            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var tests = new BlockingCollection<Action>();
+            var thread = new Thread(() =>
+            {
+                InitialiseHelper.Initialise(typeof(Ui).Assembly, System.Drawing.SystemIcons.Application);
+                SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+                foreach (Action test in tests.GetConsumingEnumerable())
+                    test();
+            });
+            thread.IsBackground = true;
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            return tests;
+        }
+
+        /// <summary>Runs the test on the UI thread and hands back its failure.</summary>
+        public static void Run(Action test)
+        {
+            ExceptionDispatchInfo failure = null;
+            var done = new ManualResetEventSlim();
+            s_tests.Add(() =>
+            {
+                try
+                {
+                    test();
+                }
+                catch (Exception ex)
+                {
+                    failure = ExceptionDispatchInfo.Capture(ex);
+                }
+                done.Set();
+            });
+            // A dialog nobody answers would otherwise hold the run for ever.
+            if (!done.Wait(TimeSpan.FromMinutes(2)))
+                throw new TimeoutException("The test did not finish.");
+            if (failure != null)
+                failure.Throw();
         }
 
         /// <summary>Processes window messages until the condition holds; false when time ran out.</summary>
@@ -31,7 +70,7 @@ namespace Dravidor.Windows.Csla.Tests
                 if (watch.ElapsedMilliseconds > milliseconds)
                     return false;
                 Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
+                Thread.Sleep(10);
             }
             return true;
         }
@@ -44,7 +83,7 @@ namespace Dravidor.Windows.Csla.Tests
         /// <summary>Runs the action on the first visible form that matches, once it opens.</summary>
         public static void WhenOpen(Func<Form, bool> match, Action<Form> action)
         {
-            var timer = new Timer { Interval = 50 };
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
                 Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && match(f));
