@@ -74,6 +74,10 @@ namespace Dravidor.Windows.Csla
             object current = source.Current;
             object name = current == null ? null : TypeDescriptor.GetProperties(current)[nameProperty.Name].GetValue(current);
             source.DataSource = list;
+            // Bound again, so the grid's columns bind to the list's items even when the source
+            // had no item type when the grid was first bound to it.
+            grid.DataSource = null;
+            grid.DataSource = source;
             if (name != null)
                 SetPosition(source, nameProperty.Name, name);
             searchBox.Filter = list as IFilterable;

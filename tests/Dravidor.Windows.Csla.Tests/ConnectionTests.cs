@@ -51,17 +51,20 @@ namespace Dravidor.Windows.Csla.Tests
                     {
                         int rows = 0;
                         string preselected = null;
+                        object firstName = null;
                         Ui.WhenOpen<FormConnectionStringSelect>(shown =>
                         {
                             var grid = Ui.Find<Grid>(shown, "grid");
                             Ui.Pump(() => grid.Rows.Count > 0);
                             rows = grid.Rows.Count;
+                            firstName = grid.Rows[0].Cells["Name"].Value;
                             preselected = shown.Selected.Name;
                             var doubleClick = new DataGridViewCellMouseEventArgs(0, 0, 1, 1, new MouseEventArgs(MouseButtons.Left, 2, 1, 1, 0));
                             typeof(DataGridView).GetMethod("OnCellMouseDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { doubleClick });
                         });
                         Assert.Equal(DialogResult.OK, form.ShowDialog());
                         Assert.Equal(2, rows);
+                        Assert.Equal("Alpha", firstName);
                         Assert.Equal("Beta", preselected);
                         Assert.Equal(beta.Id, form.Selected.Id);
                     }
