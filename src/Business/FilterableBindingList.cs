@@ -28,8 +28,8 @@ namespace Dravidor.Business
         }
 
         /// <summary>
-        /// When set, decides alone which items pass: it gets the item, the property name and the
-        /// filter.
+        /// Decides which items pass a filter given without a property name: it gets the item, the
+        /// property name and the filter.
         /// </summary>
         public Func<object, string, object, bool> FilterProvider { get; set; }
 
@@ -46,7 +46,7 @@ namespace Dravidor.Business
         /// </summary>
         public void ApplyFilter(string propertyName, object filter)
         {
-            Func<object, string, object, bool> provider = FilterProvider ?? Matches;
+            Func<object, string, object, bool> provider = propertyName.Length == 0 && FilterProvider != null ? FilterProvider : Matches;
             string[] names = propertyName.Split('|');
             Show(m_source.Where(item => names.Any(name => provider(item, name, filter))));
             IsFiltered = true;

@@ -49,10 +49,13 @@ namespace Dravidor.Windows.Csla.Tests
             Assert.Equal(3, list.Count);
             Assert.Same(s_rows, list.SourceList);
 
-            // A filter provider decides alone: the selected filter keeps ticked rows.
+            // The filter provider decides when no property is named: the selected filter keeps
+            // ticked rows, and a search by property still works.
             list.FilterProvider = SelectableFilter.FilterSelected;
             list.ApplyFilter(string.Empty, true);
             Assert.Equal(new[] { "Beta", "Gamma" }, list.Select(r => r.Name));
+            list.ApplyFilter("City", "par");
+            Assert.Equal(new[] { "Alpha" }, list.Select(r => r.Name));
         }
 
         [Fact]
