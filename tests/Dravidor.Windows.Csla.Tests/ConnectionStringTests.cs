@@ -9,25 +9,12 @@ namespace Dravidor.Windows.Csla.Tests
 {
     public class ConnectionStringTests
     {
-        private static async Task<ConnectionString> SaveNewAsync(string folder, string name, bool isArchived = false)
-        {
-            ConnectionString item = ConnectionString.NewConnectionString(folder);
-            item.Name = name;
-            item.MachineName = "localhost";
-            item.InstanceName = "INST";
-            item.DatabaseName = "Sales";
-            item.UserName = "sa";
-            item.Password = "secret";
-            item.IsArchived = isArchived;
-            return await item.SaveAsync();
-        }
-
         [Fact]
         public async Task SaveListReloadAndDelete()
         {
             string folder = Ui.NewFolder();
-            ConnectionString saved = await SaveNewAsync(folder, "Sales");
-            await SaveNewAsync(folder, "Archived", true);
+            ConnectionString saved = FormTests.Save(folder, "Sales");
+            FormTests.Save(folder, "Archived", true);
             Assert.False(saved.IsDirty);
             Assert.False(saved.IsNew);
 
@@ -37,16 +24,16 @@ namespace Dravidor.Windows.Csla.Tests
             Assert.True(list[0].IsArchived);
             ConnectionStringInfo info = list[1];
             Assert.Equal(saved.Id, info.Id);
-            Assert.Equal("localhost\\INST - Sales", info.FormatMachineInstanceDatabase());
-            Assert.Equal("Data Source=localhost\\INST;Initial Catalog=Sales;Integrated Security=False;User ID=sa;Password=secret", info.FormatConnectionString());
+            Assert.Equal("localhost\\INST - Db", info.FormatMachineInstanceDatabase());
+            Assert.Equal("Data Source=localhost\\INST;Initial Catalog=Db;Integrated Security=False;User ID=sa;Password=secret", info.FormatConnectionString());
 
             ConnectionString reloaded = ConnectionString.GetConnectionString(info.FileName);
             Assert.Equal("secret", reloaded.Password);
             reloaded.IntegratedSecurity = true;
             Assert.False(reloaded.IsNotIntegratedSecurity);
-            Assert.Equal("Data Source=localhost\\INST;Initial Catalog=Sales;Integrated Security=True", reloaded.FormatConnectionString());
+            Assert.Equal("Data Source=localhost\\INST;Initial Catalog=Db;Integrated Security=True", reloaded.FormatConnectionString());
             reloaded.GenerateName();
-            Assert.Equal("localhost\\INST - Sales", reloaded.Name);
+            Assert.Equal("localhost\\INST - Db", reloaded.Name);
 
             ConnectionString.DeleteConnectionString(info.FileName);
             Assert.Equal(new[] { "Archived" }, (await ConnectionStringList.GetListAsync(folder)).Select(i => i.Name));
@@ -68,9 +55,9 @@ namespace Dravidor.Windows.Csla.Tests
         }
 
         [Fact]
-        public async Task CancelEditRestoresValuesAndDirtyFlag()
+        public void CancelEditRestoresValuesAndDirtyFlag()
         {
-            ConnectionString saved = await SaveNewAsync(Ui.NewFolder(), "Before");
+            ConnectionString saved = FormTests.Save(Ui.NewFolder(), "Before");
             saved.BeginEdit();
             saved.Name = "After";
             saved.IntegratedSecurity = true;

@@ -17,8 +17,10 @@ namespace Dravidor.Windows.Csla.Tests
             ConnectionString item = ConnectionString.NewConnectionString(folder);
             item.Name = name;
             item.MachineName = "localhost";
+            item.InstanceName = "INST";
             item.DatabaseName = "Db";
             item.UserName = "sa";
+            item.Password = "secret";
             item.IsArchived = isArchived;
             return Task.Run(() => item.SaveAsync()).Result;
         }
@@ -92,7 +94,7 @@ namespace Dravidor.Windows.Csla.Tests
                     Assert.True(userName.Enabled && password.Enabled);
 
                     Click(form, "btnGenerateName");
-                    Assert.Equal("localhost - Db", name.Text);
+                    Assert.Equal("localhost\\INST - Db", name.Text);
                     Ui.Find<CheckBox>(form, "chkIsArchived").Checked = true;
                     Assert.True(item.IsArchived);
                     Assert.Equal("Yes", Ui.Find<CheckBox>(form, "chkIsArchived").Text);
