@@ -75,10 +75,11 @@ namespace Dravidor.Windows.Csla
         public void SetAutoSizeModeNotSetAndWidthPlusMarginIfNoSettingsLoaded()
         {
             m_widthsSet = false;
+            string key = SettingsKey;
             foreach (DataGridViewColumn column in Columns)
             {
                 column.AutoSizeMode = DataGridViewAutoSizeColumnMode.NotSet;
-                int? width = Manager == null ? null : Manager.GetColumnWidth(SettingsKey, column.Name);
+                int? width = Manager == null ? null : Manager.GetColumnWidth(key, column.Name);
                 if (width.HasValue)
                     column.Width = width.Value;
                 else

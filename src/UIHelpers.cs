@@ -43,6 +43,7 @@ namespace Dravidor.Windows.Csla
             Cursor previous = Cursor.Current;
             if (showWaitCursor)
                 Cursor.Current = Cursors.WaitCursor;
+            string error = null;
             try
             {
                 using (var connection = new SqlConnection(connectionString))
@@ -50,13 +51,16 @@ namespace Dravidor.Windows.Csla
             }
             catch (SqlException ex)
             {
-                Cursor.Current = previous;
-                MessageBox.Show(owner, "Could not connect to " + machineInstanceDatabase + "." + Environment.NewLine + Environment.NewLine + ex.Message, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return false;
+                error = ex.Message;
             }
             finally
             {
                 Cursor.Current = previous;
+            }
+            if (error != null)
+            {
+                MessageBox.Show(owner, "Could not connect to " + machineInstanceDatabase + "." + Environment.NewLine + Environment.NewLine + error, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
             MessageBox.Show(owner, "Connected to " + machineInstanceDatabase + ".", caption, MessageBoxButtons.OK, MessageBoxIcon.Information);
             return true;

@@ -109,38 +109,28 @@ namespace Dravidor.Business.Csla
 
         public string FormatMachineInstanceDatabase()
         {
-            return FormatMachineInstanceDatabase(MachineName, InstanceName, DatabaseName);
+            return FormatDataSource() + " - " + DatabaseName;
         }
 
         public string FormatConnectionString()
         {
-            return FormatConnectionString(MachineName, InstanceName, DatabaseName, IntegratedSecurity, UserName, Password);
-        }
-
-        internal static string FormatMachineInstanceDatabase(string machineName, string instanceName, string databaseName)
-        {
-            return FormatDataSource(machineName, instanceName) + " - " + databaseName;
-        }
-
-        internal static string FormatConnectionString(string machineName, string instanceName, string databaseName, bool integratedSecurity, string userName, string password)
-        {
             var builder = new SqlConnectionStringBuilder();
-            builder.DataSource = FormatDataSource(machineName, instanceName);
-            builder.InitialCatalog = databaseName;
-            builder.IntegratedSecurity = integratedSecurity;
-            if (!integratedSecurity)
+            builder.DataSource = FormatDataSource();
+            builder.InitialCatalog = DatabaseName;
+            builder.IntegratedSecurity = IntegratedSecurity;
+            if (!IntegratedSecurity)
             {
-                builder.UserID = userName;
-                builder.Password = password;
+                builder.UserID = UserName;
+                builder.Password = Password;
             }
             return builder.ConnectionString;
         }
 
-        private static string FormatDataSource(string machineName, string instanceName)
+        private string FormatDataSource()
         {
-            if (string.IsNullOrEmpty(instanceName))
-                return machineName;
-            return machineName + "\\" + instanceName;
+            if (string.IsNullOrEmpty(InstanceName))
+                return MachineName;
+            return MachineName + "\\" + InstanceName;
         }
 
         /// <summary>The folder of a company's and product's connection strings, for all users.</summary>
