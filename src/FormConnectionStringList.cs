@@ -199,7 +199,9 @@ namespace Dravidor.Windows.Csla
     protected override void New()
     {
       // The new entry is created in the same folder as the loaded list, so it shows up after the
-      // reload.
+      // reload. With no list loaded, there is no folder yet.
+      if( m_list == null )
+        return;
       ConnectionString instance = ConnectionString.NewConnectionString( m_list.Folder );
 
       Edit( instance );

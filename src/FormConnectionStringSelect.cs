@@ -163,6 +163,9 @@ namespace Dravidor.Windows.Csla
 
 		private void OnGridCellMouseDoubleClick(object sender, DataGridViewCellMouseEventArgs e)
 		{
+			// A double-click on a header is not a pick.
+			if (e.RowIndex < 0)
+				return;
 			var unawaited = OKAsync();
 		}
 
@@ -211,7 +214,7 @@ namespace Dravidor.Windows.Csla
 
 		private void SetUpContextMenu()
 		{
-			ContextMenuStrip contextMenu = new ContextMenuStrip();
+			ContextMenuStrip contextMenu = new ContextMenuStrip(components);
 			ToolStripItemCollection items = contextMenu.Items;
 
 			// The menu reuses the toolbar button and the same handler, so both paths test the

@@ -193,14 +193,19 @@ namespace Dravidor.Windows.Csla
                 this.Separator2.Visible = false;
                 MenuShowSelectedItemsOnly.Visible = false;
             }
-            else SetShowSelectedItemsOnlyText();
+            else
+            {
+                this.Separator2.Visible = true;
+                MenuShowSelectedItemsOnly.Visible = true;
+                SetShowSelectedItemsOnlyText();
+            }
         }
 
         protected override void OnSelectableChanged()
         {
             // The filter is applied again after a tick changes, so an unticked row drops out of
             // the selected-only view at once.
-            if (MenuShowSelectedItemsOnly.Checked)
+            if (MenuShowSelectedItemsOnly.Checked && Filter != null)
                 Filter.ApplyFilter(string.Empty, true);
 
             if (m_chkShowSelectedItemsOnly != null)

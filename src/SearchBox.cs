@@ -238,7 +238,7 @@ namespace Dravidor.Windows.Csla
             }
             if (saveSelecteds != null)
             {
-                if (!hasSet)
+                if (!hasSet && bs != null)
                 {
                     foreach (object o in saveSelecteds)                
                         if (bs.SetPosition(o))
@@ -436,7 +436,11 @@ namespace Dravidor.Windows.Csla
             // Every column starts ticked; the saved ticks, if any, are then applied over that.
             this.SelectAllSearchOptions();
             if (ss.Count > 0)
+            {
                 this.m_items.SetSelectedFrom(ss);
+                this.SetSelectedSearchOption();
+                this.SetCueSearchPropertyName();
+            }
             
         }
 

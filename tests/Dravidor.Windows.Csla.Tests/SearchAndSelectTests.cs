@@ -77,6 +77,11 @@ namespace Dravidor.Windows.Csla.Tests
                     Assert.Equal("Search Name", searchBox.Cue);
                     Assert.True(Ui.Pump(() => grid.Rows.Count == 1));
 
+                    // Loading the list again keeps the user's ticks in the search and its cue.
+                    source.BindUI(new FilterableBindingList<FilterTests.Row>(Rows()), NameProperty, grid, searchBox);
+                    Assert.Equal("Search Name", searchBox.Cue);
+                    Assert.Equal(1, grid.Rows.Count);
+
                     PressKey(searchBox.Controls.Find("txtSearch", true)[0], Keys.Escape);
                     Assert.Equal(string.Empty, searchBox.Text);
                     Assert.Equal(3, grid.Rows.Count);
@@ -103,6 +108,31 @@ namespace Dravidor.Windows.Csla.Tests
                     searchBox.Text = "lim";
                     Assert.True(Ui.Pump(() => grid.Rows.Count == 1));
                     Assert.Equal(new[] { "Gamma" }, Names(grid));
+                }
+            });
+        }
+
+        [Fact]
+        public void SearchBoxFiltersAGridBoundToTheListItself()
+        {
+            Ui.Run(() =>
+            {
+                var grid = new Grid();
+                var searchBox = new SearchBox();
+                BindingSource source;
+                using (ShowGrid(grid, searchBox, out source))
+                {
+                    var list = new FilterableBindingList<FilterTests.Row>(Rows());
+                    grid.DataSource = list;
+                    searchBox.Filter = list;
+                    searchBox.AddSearchOptions(grid);
+                    grid.Rows[1].Selected = true;
+
+                    // Changing the ticked columns searches at once.
+                    searchBox.Text = "os";
+                    IHasCtlSelectableStrings options = searchBox;
+                    options.OnSelectableStringsChanged(options.GetSelectableStrings());
+                    Assert.Equal(new[] { "Alpha", "Oscar" }, Names(grid));
                 }
             });
         }
@@ -164,6 +194,35 @@ namespace Dravidor.Windows.Csla.Tests
                     Assert.DoesNotContain(rows, r => r.Selected);
                     Assert.False(grid.MenuShowSelectedItemsOnly.Checked);
                     Assert.Equal(3, grid.Rows.Count);
+                }
+            });
+        }
+
+        [Fact]
+        public void GridSelectableWithoutAFilterTicksAndShowsItsToggleOnceFiltered()
+        {
+            Ui.Run(() =>
+            {
+                var grid = new GridSelectable();
+                BindingSource source;
+                using (ShowGrid(grid, new CheckBox(), out source))
+                {
+                    List<FilterTests.Row> rows = Rows();
+                    source.DataSource = rows;
+                    grid.ContextMenuStrip.Show(grid, System.Drawing.Point.Empty);
+                    Assert.False(grid.MenuShowSelectedItemsOnly.Visible);
+                    grid.ContextMenuStrip.Close();
+
+                    // F4 with nothing to filter, then Select all.
+                    grid.ToggleShowSelectedItemsOnly();
+                    grid.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == "Select all").PerformClick();
+                    Assert.True(rows.All(r => r.Selected));
+
+                    source.DataSource = grid.CreateFilter(rows);
+                    grid.ContextMenuStrip.Show(grid, System.Drawing.Point.Empty);
+                    Assert.True(grid.MenuShowSelectedItemsOnly.Visible);
+                    Assert.Equal("Show selected items only (3)", grid.MenuShowSelectedItemsOnly.Text);
+                    grid.ContextMenuStrip.Close();
                 }
             });
         }
