@@ -102,12 +102,10 @@ namespace Dravidor.Windows.Csla
                     instance.ApplyEdit();
                     try
                     {
-                        Business.Csla.ConnectionString ci = await instance.SaveAsync();
-
                         // SaveAsync returns a new object, so the form switches to it; the old
                         // instance must not be used after this.
-                        instance = ci;
-                        this.BusinessObject = ci;
+                        instance = await instance.SaveAsync();
+                        this.BusinessObject = instance;
                         // Other windows are notified only after the new instance is in place, so
                         // they see the saved copy.
                         ObjectEventHelper.Instance.OnObjectSaved(this, instance);
@@ -117,7 +115,7 @@ namespace Dravidor.Windows.Csla
                     }
                     catch (Exception ex)
                     {
-                        FormMessage.ShowError((Exception)ex);
+                        FormMessage.ShowError(ex);
                     }//end try
                 }
                 else

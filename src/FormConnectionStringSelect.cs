@@ -215,11 +215,10 @@ namespace Dravidor.Windows.Csla
 		private void SetUpContextMenu()
 		{
 			ContextMenuStrip contextMenu = new ContextMenuStrip(components);
-			ToolStripItemCollection items = contextMenu.Items;
 
 			// The menu reuses the toolbar button and the same handler, so both paths test the
 			// highlighted row.
-			items.Add(btnTestConnection, toolTip, TestConnection);
+			contextMenu.Items.Add(btnTestConnection, toolTip, TestConnection);
 
 			grid.ContextMenuStrip = contextMenu;
 		}

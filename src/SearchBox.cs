@@ -53,8 +53,7 @@ namespace Dravidor.Windows.Csla
 
         public void SetBorderThickness(int left, int top, int right, int bottom)
         {
-            Padding p = new Padding(left, top, right, bottom);
-            pnlBorder.Padding = p;
+            pnlBorder.Padding = new Padding(left, top, right, bottom);
         }
 
         public void SetBorderTop(int thickness)
@@ -390,7 +389,7 @@ namespace Dravidor.Windows.Csla
         public void AddSearchOption(string text, string propertyName, bool selected, DataGridView grid)
         {
             m_gridToSearch = grid;
-            SelectableValue<string> b = AddSearchOption(text, propertyName, selected);
+            AddSearchOption(text, propertyName, selected);
         }
 
         private SelectableValue<string> AddSearchOption(string text, string propertyName, bool selected = true)
@@ -463,8 +462,7 @@ namespace Dravidor.Windows.Csla
             }
             else if (c == 1)
             {
-                string output = SelectedSearchOptionDisplay;
-                SetCueSearchPropertyName(output);
+                SetCueSearchPropertyName(SelectedSearchOptionDisplay);
             }
             else if (c > 1)
             {
