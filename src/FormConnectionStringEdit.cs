@@ -149,12 +149,12 @@ namespace Dravidor.Windows.Csla
         {
             try
             {
-                Business.Csla.ConnectionString ci = this.ConnectionString;
+                Business.Csla.ConnectionString instance = this.ConnectionString;
                 // The test uses the unsaved values currently bound, so it checks what would be
                 // saved.
-                string s = ci.FormatConnectionString();
-                string machineInstanceDatabase = ci.FormatMachineInstanceDatabase();
-                DatabaseUIHelper.TestConnectionString(s, machineInstanceDatabase, true, null);
+                string connectionString = instance.FormatConnectionString();
+                string machineInstanceDatabase = instance.FormatMachineInstanceDatabase();
+                DatabaseUIHelper.TestConnectionString(connectionString, machineInstanceDatabase, true, null);
             }
             catch (Exception ex)
             {

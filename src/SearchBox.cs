@@ -420,17 +420,17 @@ namespace Dravidor.Windows.Csla
             SelectableStrings ss = m_items.Clone();                        
             ClearSearchOptions();
 
-            foreach (DataGridViewColumn gcc in grid.Columns)
+            foreach (DataGridViewColumn column in grid.Columns)
             {
                 // The tick column is left out because it holds no searchable text.
-                if (gcc.DataPropertyName == "Selected")
+                if (column.DataPropertyName == "Selected")
                     continue;
                 // Columns with neither header nor tooltip text have no label for the menu and are
                 // skipped.
-                if (gcc.HeaderText != string.Empty)
-                    AddSearchOption(gcc.HeaderText, gcc.DataPropertyName);
-                else if (gcc.ToolTipText != string.Empty)
-                    AddSearchOption(gcc.ToolTipText, gcc.DataPropertyName);
+                if (column.HeaderText != string.Empty)
+                    AddSearchOption(column.HeaderText, column.DataPropertyName);
+                else if (column.ToolTipText != string.Empty)
+                    AddSearchOption(column.ToolTipText, column.DataPropertyName);
             }
             // Every column starts ticked; the saved ticks, if any, are then applied over that.
             this.SelectAllSearchOptions();
